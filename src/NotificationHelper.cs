@@ -1,0 +1,10 @@
+public class NotificationHelper
+{
+    /// <summary>
+    /// Empty body: the flag passed in has no effect.
+    /// </summary>
+    public static void SetNotification(bool enable)
+    {
+    }
+
+}
