@@ -3,7 +3,9 @@ using System.Collections;
 
 public enum CountDownType{
 	ByTime,
-	ByTrial
+	ByTrial,
+	// No clock: the wall game ends only on a crash.
+	Disable
 }
 
 public class ScoreBoard : MonoBehaviour {

@@ -2,10 +2,10 @@ using UnityEngine;
 
 public enum Fitter
 {
-    Left,
-    Right,
     Top,
-    Bottom
+    Right,
+    Bottom,
+    Left
 };
 
 /// <summary>

@@ -95,10 +95,10 @@ public class WallController : GameBase {
 	
 	IEnumerator StartWall() {
 		yield return new WaitForSeconds(1f);
-		// Seconds for the wall's tilt. Weak drops 0.1 per level (level 5 gives 1.5); other modes
+		// Seconds for the wall's tilt. FreeStyle drops 0.1 per level (level 5 gives 1.5); other modes
 		// drop 0.025 (level 20 gives 1.5).
 		double wallSpeed=2-level/10f;
-		if (Mode!=RunMode.Weak)
+		if (Mode!=GameMode.FreeStyle)
 			wallSpeed=2-level/40f;
 		// Checked after the wait, so pausing or crashing during it skips this wall.
 		if (Status!=GameStatus.Pause && Status!=GameStatus.GameOver) {
