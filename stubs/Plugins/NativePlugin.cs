@@ -12,7 +12,7 @@ public static class PluginsHelper
         return plugin;
     }
 
-    // A fresh plug-in with nothing asked, nothing owned and Paid off.
+    // A fresh plug-in with nothing asked and Paid off.
     public static void Reset()
     {
         plugin = new PlayMakerSocialFeatures.SocialPlugin();
@@ -35,7 +35,6 @@ namespace PlayMakerSocialFeatures
         public readonly List<string> Purchases = new List<string>();
         // Only a test sets this; while false every purchase answers Failed.
         public bool Paid;
-        readonly List<string> owned = new List<string>();
 
         public void StartAnalytics()
         {
@@ -76,20 +75,13 @@ namespace PlayMakerSocialFeatures
                 Engine.UnitySendMessage(objectName, method, Failed);
                 return;
             }
-            if (!owned.Contains(product))
-                owned.Add(product);
             Engine.UnitySendMessage(objectName, method, product);
         }
 
+        // Nothing was ever bought from a store here, so there is nothing to restore.
         public void RestoreIAP(string objectName, string method)
         {
-            if (owned.Count == 0)
-            {
-                Engine.UnitySendMessage(objectName, method, Failed);
-                return;
-            }
-            foreach (string product in owned)
-                Engine.UnitySendMessage(objectName, method, product);
+            Engine.UnitySendMessage(objectName, method, Failed);
         }
 
         public void Rate()
