@@ -65,7 +65,6 @@ namespace UnityEngine
 				{
 					WaitForSeconds _ => Time.time + 1e-4 >= co.resumeAt,
 					WWW www => www.isDone,
-					Coroutine inner => inner.done,
 					_ => ticks > co.yieldedAt,
 				};
 				if (ready) Step(co);

@@ -50,11 +50,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
 		public static float Abs(float f) => Math.Abs(f);
-		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Cos(float f) => (float)Math.Cos(f);
-		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
 	}
 
 	public static class Time

@@ -24,7 +24,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => o != null;
 		public override bool Equals(object o) => o is Object other ? this == other : o is null && destroyed;
 		public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 		public override string ToString() => name;

@@ -132,8 +132,7 @@ namespace UnityEngine
 	{
 		/// <summary>Whether the activity indicator (spinner) is showing.</summary>
 		public static bool ActivityIndicatorOn { get; private set; }
-		public static AndroidActivityIndicatorStyle ActivityIndicatorStyle { get; private set; }
-		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) => ActivityIndicatorStyle = style;
+		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
 		public static void StartActivityIndicator() => ActivityIndicatorOn = true;
 		public static void StopActivityIndicator() => ActivityIndicatorOn = false;
 	}
