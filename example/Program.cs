@@ -78,7 +78,7 @@ public static class Program
 	static void Tap(string name) => GameObject.Find(name).GetComponent<tk2dUIItem>().SimulateClick();
 
 	/// <summary>Reads a side of the sum: "12", "3+9", "20-8", "3x4" or "25/2" (whole division).</summary>
-	static int Value(string s)
+	public static int Value(string s)
 	{
 		int i = s.IndexOfAny(new[] { '+', '-', 'x', '/' });
 		if (i < 0) return int.Parse(s);

@@ -23,11 +23,7 @@ public class GameplayTests
 	static string Icon => Prompter.Inst.Icon.CurrentSprite.name;
 	static int Played(string clip) => AudioSource.Played.Count(c => c.name == clip);
 
-	static int Value(TextMesh t)
-	{
-		int[] n = t.text.Split('+', '-', 'x', '/').Select(int.Parse).ToArray();
-		return n.Length == 1 ? n[0] : t.text.Contains('+') ? n[0] + n[1] : t.text.Contains('-') ? n[0] - n[1] : t.text.Contains('x') ? n[0] * n[1] : n[0] / n[1];
-	}
+	static int Value(TextMesh t) => Program.Value(t.text);
 
 	static string Answer(MathController m) =>
 		Value(m.leftTxt) > Value(m.rightTxt) ? "btnGreater" : Value(m.leftTxt) < Value(m.rightTxt) ? "btnSmaller" : "btnEqual";

@@ -127,7 +127,7 @@ namespace UnityEngine
 
 		/// <summary>Calls the named method if the component's class (or a base class) declares one.
 		/// A method without parameters is called without the argument.</summary>
-		internal static void Send(Component c, string name, object arg, bool message = false)
+		internal static void Send(Component c, string name, object arg)
 		{
 			MethodInfo m = Find(c.GetType(), name);
 			if (m == null) return;

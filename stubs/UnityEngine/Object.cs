@@ -220,7 +220,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (Component c in components.ToArray())
-				Engine.Send(c, methodName, value, true);
+				Engine.Send(c, methodName, value);
 		}
 
 		/// <summary>An active object by name, or by path from a root ("a/b").</summary>
