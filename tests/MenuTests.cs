@@ -109,7 +109,10 @@ public class MenuTests
 		DataHelper.SetNotification(false);
 		DataHelper.SetScore(4, 120);
 		DataHelper.SetScore(10, 30);
+		var plugin = PluginsHelper.GetPlugin();
+		plugin.NotificationsOn = true;
 		Fresh.Load("Home");
+		Assert.False(plugin.NotificationsOn);
 		Fresh.Load("Setting");
 		Assert.Equal((false, true, true), (Toggle("Notification").IsOn, Toggle("SoundEffect").IsOn, Toggle("BGMusic").IsOn));
 		Assert.True(Music.isPlaying);
@@ -123,7 +126,9 @@ public class MenuTests
 		Assert.False(DataHelper.GetSoundEffect());
 		Assert.DoesNotContain(clip, AudioSource.Played);
 		Fresh.Tap("Notification");
-		Assert.True(DataHelper.GetNotification());
+		Assert.Equal((true, true), (DataHelper.GetNotification(), plugin.NotificationsOn));
+		Fresh.Tap("Notification");
+		Assert.Equal((false, false), (DataHelper.GetNotification(), plugin.NotificationsOn));
 		Fresh.Tap("btnClear");
 		Assert.NotNull(GameObject.Find("Dialog(Clone)"));
 		Fresh.Tap("OK");

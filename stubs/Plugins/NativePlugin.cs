@@ -1,5 +1,5 @@
-// Stand-in for the native phone plug-in (ads, billing, sharing, analytics, rating): it keeps
-// what it was asked and shows nothing. Billing answers unpaid unless a test sets Paid.
+// Stand-in for the native phone plug-in (ads, billing, sharing, analytics, rating, notifications):
+// it keeps what it was asked and shows nothing. Billing answers unpaid unless a test sets Paid.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,6 +32,7 @@ namespace PlayMakerSocialFeatures
         public bool BannerTop;
         public int Interstitials;
         public int Rates;
+        public bool NotificationsOn;
         public readonly List<string> Purchases = new List<string>();
         // Only a test sets this; while false every purchase answers Failed.
         public bool Paid;
@@ -87,6 +88,11 @@ namespace PlayMakerSocialFeatures
         public void Rate()
         {
             Rates++;
+        }
+
+        public void SetNotification(bool enable)
+        {
+            NotificationsOn = enable;
         }
     }
 }
