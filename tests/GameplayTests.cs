@@ -150,21 +150,22 @@ public class GameplayTests
 		c.player.SendMessage("OnDrag", new DragGesture { Phase = ContinuousGesturePhase.Updated, StartPosition = from, Position = to + grip });
 	}
 
-	// Job 19: a player dragged off the path scores when the walls meet; caught by the next wall it crashes and the result shows 1 s later.
+	// Job 19: a player dragged off the (turned) path scores when the walls meet; caught by the next turned wall it crashes and the result shows 1 s later.
 	[Fact]
 	public void WallEscapeScoresAnEscapeAndEndsOnACrash()
 	{
 		Go("WallEscape");
 		WallController c = GameBase.GetInst<WallController>();
-		Drag(c, new Vector2(0, 400));
-		Assert.Equal(new Vector3(0, 400, 0), c.player.transform.position);
+		c.wall.transform.eulerAngles = new Vector3(0, 0, 90);
+		Drag(c, new Vector2(300, 300));
+		Assert.Equal(new Vector3(300, 300, 0), c.player.transform.position);
 		Engine.Run(2, Fresh.Frame);
 		Assert.Equal(100, Score);
 		Assert.Equal(0, c.wall.RightWall.transform.localPosition.x);
 		Engine.Run(1, Fresh.Frame);
 		Vector3 wall = c.wall.transform.position;
 		Assert.NotEqual(new Vector3(0, 0, 0), wall);
-		Drag(c, new Vector2(wall.x + 30, wall.y));
+		Drag(c, new Vector2(wall.x, wall.y + 30));
 		Assert.True(Engine.TickUntil(() => c.Status == GameStatus.GameOver, Fresh.Frame, 5));
 		Assert.Equal("caveman_afraid", c.player.CurrentSprite.name);
 		Assert.Equal(1, Played("wrong"));

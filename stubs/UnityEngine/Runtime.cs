@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -84,14 +85,25 @@ namespace UnityEngine
 		public Vector3 size = new Vector3(1, 1, 1);
 
 		/// <summary>World box: centre = position + center turned by the world z angle; half
-		/// extents = size / 2, axis aligned (z is not used: the game is 2D).</summary>
+		/// extents = size / 2, turned by the same angle (z is not used: the game is 2D). Two boxes
+		/// overlap unless an edge direction of either one separates them.</summary>
 		internal bool Overlaps(BoxCollider other)
 		{
-			Vector3 a = Center, b = other.Center;
-			return Math.Abs(a.x - b.x) < (size.x + other.size.x) / 2 && Math.Abs(a.y - b.y) < (size.y + other.size.y) / 2;
+			Vector3 gap = other.Center - Center;
+			foreach (Vector3 axis in Axes.Concat(other.Axes))
+				if (Math.Abs(Dot(gap, axis)) >= Reach(axis) + other.Reach(axis)) return false;
+			return true;
 		}
 
 		Vector3 Center => transform.position + Transform.Rotate(center, transform.eulerAngles.z);
+
+		/// <summary>The box's own x and y directions in the world.</summary>
+		Vector3[] Axes => new[] { Transform.Rotate(new Vector3(1, 0, 0), transform.eulerAngles.z), Transform.Rotate(new Vector3(0, 1, 0), transform.eulerAngles.z) };
+
+		/// <summary>How far the box reaches from its centre along a world direction.</summary>
+		float Reach(Vector3 axis) => size.x / 2 * Math.Abs(Dot(Axes[0], axis)) + size.y / 2 * Math.Abs(Dot(Axes[1], axis));
+
+		static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y;
 	}
 
 	public class AudioClip : Object { }
