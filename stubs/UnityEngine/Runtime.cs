@@ -89,9 +89,10 @@ namespace UnityEngine
 		/// overlap unless an edge direction of either one separates them.</summary>
 		internal bool Overlaps(BoxCollider other)
 		{
+			Vector3[] mine = Axes, theirs = other.Axes;
 			Vector3 gap = other.Center - Center;
-			foreach (Vector3 axis in Axes.Concat(other.Axes))
-				if (Math.Abs(Dot(gap, axis)) >= Reach(axis) + other.Reach(axis)) return false;
+			foreach (Vector3 axis in mine.Concat(theirs))
+				if (Math.Abs(Dot(gap, axis)) >= Reach(mine, axis) + other.Reach(theirs, axis)) return false;
 			return true;
 		}
 
@@ -100,8 +101,8 @@ namespace UnityEngine
 		/// <summary>The box's own x and y directions in the world.</summary>
 		Vector3[] Axes => new[] { Transform.Rotate(new Vector3(1, 0, 0), transform.eulerAngles.z), Transform.Rotate(new Vector3(0, 1, 0), transform.eulerAngles.z) };
 
-		/// <summary>How far the box reaches from its centre along a world direction.</summary>
-		float Reach(Vector3 axis) => size.x / 2 * Math.Abs(Dot(Axes[0], axis)) + size.y / 2 * Math.Abs(Dot(Axes[1], axis));
+		/// <summary>How far the box, with its own directions, reaches from its centre along a world direction.</summary>
+		float Reach(Vector3[] own, Vector3 axis) => size.x / 2 * Math.Abs(Dot(own[0], axis)) + size.y / 2 * Math.Abs(Dot(own[1], axis));
 
 		static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y;
 	}
