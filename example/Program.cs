@@ -50,7 +50,7 @@ public static class Program
 
 		for (int i = 0; i < 6; i++)
 		{
-			int left = Value(math.leftTxt.text), right = Value(math.rightTxt.text);
+			float left = Value(math.leftTxt.text), right = Value(math.rightTxt.text);
 			string answer = left > right ? "Greater" : left < right ? "Smaller" : "Equal";
 			string sum = $"  {math.leftTxt.text} vs {math.rightTxt.text}: {answer}";
 			Tap("btn" + answer);
@@ -77,12 +77,12 @@ public static class Program
 	/// <summary>Taps a button as the player would.</summary>
 	static void Tap(string name) => GameObject.Find(name).GetComponent<tk2dUIItem>().SimulateClick();
 
-	/// <summary>Reads a side of the sum: "12", "3+9", "20-8", "3x4" or "25/2" (whole division).</summary>
-	public static int Value(string s)
+	/// <summary>Reads a side of the sum: "12", "3+9", "20-8", "3x4" or "25/2" (12.5).</summary>
+	public static float Value(string s)
 	{
 		int i = s.IndexOfAny(new[] { '+', '-', 'x', '/' });
 		if (i < 0) return int.Parse(s);
 		int a = int.Parse(s[..i]), b = int.Parse(s[(i + 1)..]);
-		return s[i] switch { '+' => a + b, '-' => a - b, 'x' => a * b, _ => a / b };
+		return s[i] switch { '+' => a + b, '-' => a - b, 'x' => a * b, _ => (float)a / b };
 	}
 }

@@ -33,25 +33,25 @@ public class GMirror : MonoBehaviour {
                 switch (glight.LightDir)
                 {
                     case Fitter.Bottom:
-                        if ((int)transform.localEulerAngles.z == 45)
+                        if (Mathf.RoundToInt(transform.localEulerAngles.z) == 45)
                             GLightning.GenerateSingleLightning(transform.position, glight.transform, Fitter.Left);
                         else
                             GLightning.GenerateSingleLightning(transform.position, glight.transform, Fitter.Right);
                         break;
                     case Fitter.Top:
-                        if ((int)transform.localEulerAngles.z == 45)
+                        if (Mathf.RoundToInt(transform.localEulerAngles.z) == 45)
                             GLightning.GenerateSingleLightning(transform.position, glight.transform, Fitter.Right);
                         else
                             GLightning.GenerateSingleLightning(transform.position, glight.transform, Fitter.Left);
                         break;
                     case Fitter.Left:
-                        if ((int)transform.localEulerAngles.z == 45)
+                        if (Mathf.RoundToInt(transform.localEulerAngles.z) == 45)
                             GLightning.GenerateSingleLightning(transform.position, glight.transform, Fitter.Bottom);
                         else
                             GLightning.GenerateSingleLightning(transform.position, glight.transform, Fitter.Top);
                         break;
                     case Fitter.Right:
-                        if ((int)transform.localEulerAngles.z == 45)
+                        if (Mathf.RoundToInt(transform.localEulerAngles.z) == 45)
                             GLightning.GenerateSingleLightning(transform.position, glight.transform, Fitter.Top);
                         else
                             GLightning.GenerateSingleLightning(transform.position, glight.transform, Fitter.Bottom);

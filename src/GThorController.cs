@@ -195,7 +195,7 @@ public class GThorController : GameBase {
                 if (Temp.Contains(n))
                 {
                     // rot is 1 or 2, which gives 45 or 135 degrees. GMirror's 45-degree test
-                    // depends on exactly these angles.
+                    // (rounded) depends on these angles.
                     int rot = UnityEngine.Random.Range(1, 3);
                     col.Add(rot);
                     GameObject go = Instantiate(Reflector) as GameObject;

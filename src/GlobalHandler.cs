@@ -8,6 +8,7 @@ public class GlobalHandler : MonoBehaviour {
 		if (Inst!=null)
 		{
 			Destroy(this.gameObject);
+			return;
 	  	}
 		Inst = this; 
 		DontDestroyOnLoad(gameObject);
@@ -27,6 +28,7 @@ public class GlobalHandler : MonoBehaviour {
 	
 	void UserRated() {
 		DataHelper.SetStone(DataHelper.GetStone()+20);
+		GemIndicator.Inst.UpdateGem();
 	}
 	
 	void IAPBought(string param) {

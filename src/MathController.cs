@@ -128,13 +128,14 @@ public class MathController : GameBase {
 			{
 				
 					int a = UnityEngine.Random.Range(2,9);
-					// b is num*a..num*a+a-1, so integer b/a gives back num.
+					// b is num*a..num*a+num-1, so b/a need not be whole: the side keeps the exact
+					// quotient shown, not the truncated one.
 					int b = UnityEngine.Random.Range(num*a, num*(a+1));
 				
 					if(isleft)
-						left = b/a;
+						left = (float)b/a;
 					else
-						right = b/a;
+						right = (float)b/a;
 
 					return b+"/"+a;
 			}

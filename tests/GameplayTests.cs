@@ -23,7 +23,7 @@ public class GameplayTests
 	static string Icon => Prompter.Inst.Icon.CurrentSprite.name;
 	static int Played(string clip) => AudioSource.Played.Count(c => c.name == clip);
 
-	static int Value(TextMesh t) => Program.Value(t.text);
+	static float Value(TextMesh t) => Program.Value(t.text);
 
 	static string Answer(MathController m) =>
 		Value(m.leftTxt) > Value(m.rightTxt) ? "btnGreater" : Value(m.leftTxt) < Value(m.rightTxt) ? "btnSmaller" : "btnEqual";
@@ -47,11 +47,11 @@ public class GameplayTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Each button is judged by the values shown; the sixth right answer in a row raises the base by 25 up to 100; a wrong one resets the combo.
+	// Each button is judged by the values shown (a division that is not whole among them); the sixth right answer in a row raises the base by 25 up to 100; a wrong one resets the combo.
 	[Fact]
 	public void CompareJudgesByValueAndEverySixthRightAnswerRaisesTheBaseUpTo100()
 	{
-		Go("Compare", seed: 47);
+		Go("Compare", seed: 5);
 		MathController m = GameBase.GetInst<MathController>();
 		var judged = new HashSet<string>();
 		for (int i = 0; i < 25; i++)
@@ -217,7 +217,7 @@ public class GameplayTests
 			if (end != null) return (end, turns);
 			GMirror m = mirrors.FirstOrDefault(r => At(r, at));
 			if (m == null) continue;
-			bool slash = (int)m.transform.localEulerAngles.z == 45;
+			bool slash = Math.Round(m.transform.localEulerAngles.z) == 45;
 			turns.Add(d * 2 + (slash ? 1 : 0));
 			d = (slash ? new[] { 1, 0, 3, 2 } : new[] { 3, 2, 1, 0 })[d];
 		}
@@ -250,6 +250,7 @@ public class GameplayTests
 	}
 
 	// Bolts (played at 60 fps) turn at every mirror as GMirror says, once per board, and end at the player on that line: the target scores, others rebuild.
+	// Mirror angles read back a hair under 45 or 135, as Unity's can.
 	[Fact]
 	public void LightningBoltsTurnAtMirrorsAndEndAtThePlayerOnTheirLine()
 	{
@@ -259,6 +260,7 @@ public class GameplayTests
 		for (; turned.Count < 8 && board < 20; board++)
 		{
 			GMirror[] mirrors = Clones<GMirror>();
+			foreach (GMirror r in mirrors) r.transform.localEulerAngles -= new Vector3(0, 0, 0.001f);
 			Engine.Run(board == 0 ? 1 : 2, Fresh.Frame);
 			GThorPlayer[] players = Clones<GThorPlayer>();
 			Assert.Equal(16, players.Length);

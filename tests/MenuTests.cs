@@ -174,7 +174,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Job 21: GlobalObjects made with Home, kept across loads, one copy after coming back; analytics started.</summary>
+	/// <summary>Job 21: GlobalObjects made with Home, kept across loads, one copy after coming back (the kept one, not started again); analytics started.</summary>
 	[Fact]
 	public void GlobalObjectsStayOneAcrossScenes()
 	{
@@ -183,13 +183,15 @@ public class MenuTests
 		GlobalHandler first = Fresh.Find<GlobalHandler>("GlobalObjects");
 		Fresh.Load("Games");
 		Assert.True(first != null);
+		PluginsHelper.GetPlugin().AnalyticsStarted = false;
 		for (int i = 0; i < 2; i++)
 		{
 			Fresh.Load("Home");
 			Engine.Run(0.2f, Fresh.Frame);
 			Assert.Single(Object.FindObjectsOfType(typeof(GlobalHandler)));
 		}
-		Assert.True(first != null);
+		Assert.True(first != null && GlobalHandler.Inst == first);
+		Assert.False(PluginsHelper.GetPlugin().AnalyticsStarted);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -51,6 +51,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Abs(float f) => Math.Abs(f);
+		public static int RoundToInt(float f) => (int)Math.Round(f);
 	}
 
 	public static class Time
