@@ -27,6 +27,8 @@ public class MatrixController : GameBase {
 	Stack<bool> isPlus = new Stack<bool>();
 
 	List<GameObject> tileCache = new List<GameObject>();
+	// Set while a miss shows the answer, so further misses start no second reveal.
+	bool resolving;
 
 	public override void GameStart(){
 		matrixAmount = 2;
@@ -277,7 +279,8 @@ public class MatrixController : GameBase {
 	public void Click(bool isCorrect){
 		if (!isCorrect) {
 			// 显示失败提示
-			StartCoroutine(ShowResolve());
+			if (!resolving)
+				StartCoroutine(ShowResolve());
 			return;
 		}
 		correctTiles-=1;
@@ -292,6 +295,7 @@ public class MatrixController : GameBase {
 	}
 	
 	public IEnumerator ShowResolve() {
+		resolving = true;
 		foreach (var go in tileCache) {
 			// Equation tiles carry no HideTile, so the null check skips them and only answer tiles
 			// are revealed.
@@ -301,6 +305,7 @@ public class MatrixController : GameBase {
 		}
 		Prompter.Inst.ShowWrong ();
 		yield return new WaitForSeconds (1);
+		resolving = false;
 
 		Generate ();
 	}

@@ -42,7 +42,7 @@ public class NetWorkHelper : MonoBehaviour
 	}
 
 	static void SetData(string txt) {
-		if (txt == null)
+		if (string.IsNullOrEmpty(txt))
 			return;
 		
 		Paginator page =  JsonFx.Json.JsonReader.Deserialize<Paginator>(txt);

@@ -15,8 +15,8 @@ public class WallPlayer : MonoBehaviour {
 	 
 	
 	void OnTriggerEnter(Collider other) { 
-		// While paused, hits and drags are ignored.
-		if (GameBase.GetInst<WallController>().Status==GameStatus.Pause)
+		// While paused, hits and drags are ignored; after a crash, so are further hits.
+		if (GameBase.GetInst<WallController>().Status==GameStatus.Pause || GameBase.GetInst<WallController>().Status==GameStatus.GameOver)
 			return;
 	    if (other.gameObject.name.StartsWith("Wall")){
 			GameBase.GetInst<WallController>().Crash();
