@@ -13,9 +13,7 @@ public class GameScore : MonoBehaviour {
     void Awake()
     {
         Inst = this;
-        // Uses a fixed 2 where GameInfo uses GamesList.levelOffset; both must stay equal for
-        // titles to line up.
-        TitleTxt.text = DataHelper.titles[Application.loadedLevel - 2];
+        TitleTxt.text = DataHelper.titles[Application.loadedLevel - GamesList.levelOffset];
         
     }
 
@@ -119,8 +117,8 @@ public class GameScore : MonoBehaviour {
     {
         // per comes from the last ShowScore, so sharing before a score is shown sends an empty
         // percent.
-        string engS = string.Format("I've got {0} in {1} of Brain Gym Exercises, beat {2} players.", curScore, TranslateHelper.GetTranlatedString(DataHelper.titles[Application.loadedLevel - 2]), per);
-        string chiS = string.Format("我在右脑训练课----{0}获得了{1}分，打败了{2}的对手。", TranslateHelper.GetTranlatedString(DataHelper.titles[Application.loadedLevel - 2]), curScore, per);
+        string engS = string.Format("I've got {0} in {1} of Brain Gym Exercises, beat {2} players.", curScore, TranslateHelper.GetTranlatedString(DataHelper.titles[Application.loadedLevel - GamesList.levelOffset]), per);
+        string chiS = string.Format("我在右脑训练课----{0}获得了{1}分，打败了{2}的对手。", TranslateHelper.GetTranlatedString(DataHelper.titles[Application.loadedLevel - GamesList.levelOffset]), curScore, per);
         string url = TranslateHelper.language == SystemLanguage.Chinese ? "http://share.example/static/redirect.html" : "https://store.example/app/brain-training";
         string s = TranslateHelper.language == SystemLanguage.Chinese ? chiS : engS;
         PluginsHelper.GetPlugin().SocialShare(type, s, url, TranslateHelper.GetTranlatedString("Please add your account to the device's settings first!"), TranslateHelper.GetTranlatedString("Setting"), TranslateHelper.GetTranlatedString("OK"));

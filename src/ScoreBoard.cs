@@ -94,8 +94,7 @@ public class ScoreBoard : MonoBehaviour {
 	}
 	
 	private IEnumerator ShowStarAnimation(float length){
-		// This waits a fixed 0.3 seconds rather than using length.
-		yield return new WaitForSeconds(0.3f);
+		yield return new WaitForSeconds(length);
 		
 		// The star flies from the centre to the position of the child Sprite2 under the score
 		// text.

@@ -30,9 +30,8 @@ public class WallController : GameBase {
 	
 	public override void GameStart() {
 		Reset();
-		// Integer Random.Range excludes the upper bound, so this picks index 0 to 10; keep 11
-		// equal to the length of wallColors.
-		Bg.color=wallColors[Random.Range(0,11)];
+		// Integer Random.Range excludes the upper bound, so this picks any index of wallColors.
+		Bg.color=wallColors[Random.Range(0,wallColors.Length)];
 		ScoreBoard.Inst.CountDown = 1;
 		cdt = CountDownType.Disable;
 		base.GameStart();
@@ -102,7 +101,7 @@ public class WallController : GameBase {
 			wallSpeed=2-level/40f;
 		// Checked after the wait, so pausing or crashing during it skips this wall.
 		if (Status!=GameStatus.Pause && Status!=GameStatus.GameOver) {
-			Bg.color=wallColors[Random.Range(0,11)];
+			Bg.color=wallColors[Random.Range(0,wallColors.Length)];
 			wall.transform.localPosition = new Vector3(Random.Range(-200,200),Random.Range(-200,400),wall.transform.localPosition.z);
 			iTween.RotateAdd(wall.gameObject, iTween.Hash("name", "wall" ,"z",Random.Range(-20,20), "time",wallSpeed, "easetype", "linear"));
 			wall.Reset();
