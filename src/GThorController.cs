@@ -281,11 +281,7 @@ public class GThorController : GameBase {
     public void GenerateLightning(Vector2 position, Fitter dir, Transform parent)
     {
         Vector3 target;
-        Transform light1 = null;
         Transform light2 = null;
-        // x and y are grid indices worked out from the position. Nothing reads them here.
-        int x = (int)(position.x / cellSize - 0.5f + size / 2f);
-        int y = (int)(position.y / cellSize - 0.5f + size / 2f);
         switch (dir)
         {
             case Fitter.Bottom:

@@ -70,7 +70,7 @@ public class GamesList : MonoBehaviour
 		if (GameBase.Mode == GameMode.Challenge) {
 			switchMode.gameObject.SetActive (false);
 		} else {
-			switchMode.IsOn = GameBase.Mode == GameMode.FreeLow ? true : false;
+			switchMode.IsOn = GameBase.Mode == GameMode.FreeLow;
 		}
 		
 		// hide ads

@@ -48,10 +48,7 @@ public static class StringHelper {
         ASCIIEncoding encoding = new ASCIIEncoding();
 
         //Return the value of the character, after encoding it as an array of single Byte objects.
-        int returnValue = (int)encoding.GetBytes(character.ToString())[0];
-
-        //Return the value to whatever procedure called this function.
-        return returnValue;
+        return encoding.GetBytes(character.ToString())[0];
     }
 
     /// <summary>
@@ -69,8 +66,7 @@ public static class StringHelper {
             ASCIIEncoding encoding = new ASCIIEncoding();
             byte[] byteArray = new byte[] { (byte)asciiCode };
             // ASCIIEncoding decodes bytes above 127 as "?", so 128 to 255 all return "?".
-            string returnValue = encoding.GetString(byteArray);
-            return returnValue;
+            return encoding.GetString(byteArray);
         } else {
             //If the asciiCode parameter is not between 0 and 255, this exception will be thrown.
             throw new Exception("ASCII Code is not valid.");
