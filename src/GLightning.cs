@@ -15,10 +15,10 @@ public class GLightning : MonoBehaviour {
 
 	#region reception
 	/// <summary>
-	/// Spawns a bolt at position2 that grows toward position1. The Z comes from the controller's
+	/// Spawns a bolt at start that grows toward target. The Z comes from the controller's
 	/// local Z so the bolt sorts with the board.
 	/// </summary>
-	static public Transform GenerateSingleLightning(Vector2 position1, Vector2 position2, Transform parent, Fitter dir)
+	static public Transform GenerateSingleLightning(Vector2 target, Vector2 start, Transform parent, Fitter dir)
 	{
 		GThorController thor = GameBase.GetInst<GThorController>();
 		tk2dSpriteAnimator light = Instantiate(thor.lightning) as tk2dSpriteAnimator;
@@ -33,11 +33,11 @@ public class GLightning : MonoBehaviour {
 			light.transform.parent = parent;
 			light.gameObject.name = parent.name + "C";
 		}
-		light.transform.position = new Vector3(position2.x, position2.y,thor.transform.localPosition.z);
+		light.transform.position = new Vector3(start.x, start.y,thor.transform.localPosition.z);
 		// Rotation is (dir-1)*-90 degrees, so enum value 1 has no rotation and each step after it
 		// turns a further 90 degrees clockwise.
 		light.transform.eulerAngles = new Vector3(0, 0, ((int)dir-1)*-90);
-		light.GetComponent<GLightning>().FlashTo(position1);
+		light.GetComponent<GLightning>().FlashTo(target);
 
 		light.gameObject.SetActive(true);
 		return light.transform;
@@ -47,7 +47,7 @@ public class GLightning : MonoBehaviour {
 	/// Spawns a bolt that grows from 70 to the full board span, cellSize*(size+1). For example,
 	/// 100*(3+1) = 400 on a 3x3 grid.
 	/// </summary>
-	static public Transform GenerateSingleLightning(Vector2 position2, Transform parent, Fitter dir)
+	static public Transform GenerateSingleLightning(Vector2 start, Transform parent, Fitter dir)
 	{
 		GThorController thor = GameBase.GetInst<GThorController>();
 		tk2dSpriteAnimator light = Instantiate(thor.lightning) as tk2dSpriteAnimator;
@@ -62,7 +62,7 @@ public class GLightning : MonoBehaviour {
 			light.transform.parent = parent;
 			light.gameObject.name = parent.name + "C";
 		}
-		light.transform.position = new Vector3(position2.x, position2.y,thor.transform.localPosition.z);
+		light.transform.position = new Vector3(start.x, start.y,thor.transform.localPosition.z);
 		light.transform.eulerAngles = new Vector3(0, 0, ((int)dir-1)*-90);
 		float size = thor.cellSize * (thor.size + 1);
 		iTween.ValueTo(light.gameObject, iTween.Hash("name", "lightning","from", 70, "to", size, "easetype", "linear", "time", 0.2, "onupdate", "LengthUpdate", "onupdatetarget", light.gameObject));

@@ -178,13 +178,13 @@ public class GThorController : GameBase {
     {
         refs = new Queue<GameObject>();
         reflectors = new List<List<int>>();
-        List<int> Temp = new List<int>();
+        List<int> picked = new List<int>();
         for(int i = 0; i < reflectorCount; i++)
         {
             int val = UnityEngine.Random.Range(0, size*size);
-            while (Temp.Contains(val))
+            while (picked.Contains(val))
                 val = UnityEngine.Random.Range(0, size * size);
-            Temp.Add(val);
+            picked.Add(val);
         }
         int n = 0;
         for(int i = 0; i < size; i++)
@@ -192,7 +192,7 @@ public class GThorController : GameBase {
             List<int> col = new List<int>();
             for(int j = 0; j < size; j++)
             {
-                if (Temp.Contains(n))
+                if (picked.Contains(n))
                 {
                     // rot is 1 or 2, which gives 45 or 135 degrees. GMirror's 45-degree test
                     // (rounded) depends on these angles.
@@ -232,33 +232,33 @@ public class GThorController : GameBase {
 	{
 		for(int i = 0; i < size; i++)
 		{
-			GThorPlayer op2 = Instantiate(emitter) as GThorPlayer;
-			op2.gameObject.transform.parent = emitter.gameObject.transform.parent;
-			op2.transform.localPosition = new Vector3((i + 0.5f - size/2f) * cellSize, (-0.5f - size/2f) * cellSize,
+			GThorPlayer bottomPlayer = Instantiate(emitter) as GThorPlayer;
+			bottomPlayer.gameObject.transform.parent = emitter.gameObject.transform.parent;
+			bottomPlayer.transform.localPosition = new Vector3((i + 0.5f - size/2f) * cellSize, (-0.5f - size/2f) * cellSize,
                 emitter.transform.localPosition.z);
-			op2.LightDir = Fitter.Top;
-			emmiterList.Enqueue(op2.gameObject);
+			bottomPlayer.LightDir = Fitter.Top;
+			emmiterList.Enqueue(bottomPlayer.gameObject);
 
-			GThorPlayer op1 = Instantiate(emitter) as GThorPlayer;
-			op1.gameObject.transform.parent = emitter.gameObject.transform.parent;
-			op1.transform.localPosition = new Vector3((i + 0.5f - size/2f) * cellSize, (size+0.5f - size/2f) * cellSize,
+			GThorPlayer topPlayer = Instantiate(emitter) as GThorPlayer;
+			topPlayer.gameObject.transform.parent = emitter.gameObject.transform.parent;
+			topPlayer.transform.localPosition = new Vector3((i + 0.5f - size/2f) * cellSize, (size+0.5f - size/2f) * cellSize,
                 emitter.transform.localPosition.z);
-			op1.LightDir = Fitter.Bottom;
-			emmiterList.Enqueue(op1.gameObject);
+			topPlayer.LightDir = Fitter.Bottom;
+			emmiterList.Enqueue(topPlayer.gameObject);
 
-			GThorPlayer op4 = Instantiate(emitter) as GThorPlayer;
-			op4.gameObject.transform.parent = emitter.gameObject.transform.parent;
-			op4.transform.localPosition = new Vector3((-0.5f - size/2f) * cellSize, (i + 0.5f - size/2f) * cellSize,
+			GThorPlayer leftPlayer = Instantiate(emitter) as GThorPlayer;
+			leftPlayer.gameObject.transform.parent = emitter.gameObject.transform.parent;
+			leftPlayer.transform.localPosition = new Vector3((-0.5f - size/2f) * cellSize, (i + 0.5f - size/2f) * cellSize,
                 emitter.transform.localPosition.z);
-			op4.LightDir = Fitter.Right;
-			emmiterList.Enqueue(op4.gameObject);
+			leftPlayer.LightDir = Fitter.Right;
+			emmiterList.Enqueue(leftPlayer.gameObject);
 
-			GThorPlayer op3 = Instantiate(emitter) as GThorPlayer;
-			op3.gameObject.transform.parent = emitter.gameObject.transform.parent;
-			op3.transform.localPosition = new Vector3((size+0.5f - size/2f) * cellSize, (i + 0.5f - size/2f) * cellSize,
+			GThorPlayer rightPlayer = Instantiate(emitter) as GThorPlayer;
+			rightPlayer.gameObject.transform.parent = emitter.gameObject.transform.parent;
+			rightPlayer.transform.localPosition = new Vector3((size+0.5f - size/2f) * cellSize, (i + 0.5f - size/2f) * cellSize,
                 emitter.transform.localPosition.z);
-			op3.LightDir = Fitter.Left;
-			emmiterList.Enqueue(op3.gameObject);
+			rightPlayer.LightDir = Fitter.Left;
+			emmiterList.Enqueue(rightPlayer.gameObject);
         }
 
         isShowingRef = true;
@@ -281,27 +281,27 @@ public class GThorController : GameBase {
     public void GenerateLightning(Vector2 position, Fitter dir, Transform parent)
     {
         Vector3 target;
-        Transform light2 = null;
+        Transform bolt = null;
         switch (dir)
         {
             case Fitter.Bottom:
                 target = new Vector3(position.x, (-0.5f - size / 2f) * cellSize, 0);
-                light2 = GLightning.GenerateSingleLightning(target, position, parent, dir);
+                bolt = GLightning.GenerateSingleLightning(target, position, parent, dir);
                 break;
             case Fitter.Top:
                 target = new Vector3(position.x, (size + 0.5f - size / 2f) * cellSize, 0);
-                light2= GLightning.GenerateSingleLightning(target, position, parent, dir);
+                bolt= GLightning.GenerateSingleLightning(target, position, parent, dir);
                 break;
             case Fitter.Left:
                 target = new Vector3((-0.5f - size / 2f) * cellSize, position.y, 0);
-                light2 = GLightning.GenerateSingleLightning(target, position, parent, dir);
+                bolt = GLightning.GenerateSingleLightning(target, position, parent, dir);
                 break;
             case Fitter.Right:
                 target = new Vector3((size + 0.5f - size / 2f) * cellSize, position.y, 0);
-                light2 = GLightning.GenerateSingleLightning(target, position, parent, dir);
+                bolt = GLightning.GenerateSingleLightning(target, position, parent, dir);
                 break;
         }
-        light = light2.gameObject;
+        light = bolt.gameObject;
     }
 
     private void SetBall()

@@ -128,26 +128,26 @@ public class MatrixController : GameBase {
 				}
 			} 
 		}
-		bool result = false;
+		bool hasEmpty = false;
 		GenerateEquation ();
 		// 如果产生了全为0的方程,重新生成
 		foreach (var matrix in equationMatrix) {
-			bool temp = true;
+			bool empty = true;
 			for (int i = 0; i < matrixSize; i++) {
-				if (!temp) {
+				if (!empty) {
 					break;
 				}
 				for (int j = 0; j < matrixSize; j++) {
-					if (!temp) {
+					if (!empty) {
 						break;
 					}
 					if (matrix[i, j]) {
-						temp = false;
+						empty = false;
 					}
 				}
 			}
-			if (temp) {
-				result = true;
+			if (empty) {
+				hasEmpty = true;
 				break;
 			}
 		}
@@ -156,7 +156,7 @@ public class MatrixController : GameBase {
 		// again.
 		equationMatrix.Clear ();
 		isPlus.Clear ();
-		if (result) {
+		if (hasEmpty) {
 			Generate();
 			return;
 		}
@@ -177,11 +177,11 @@ public class MatrixController : GameBase {
 		bool[,] left = new bool[matrixSize, matrixSize];
 		bool[,] right = new bool[matrixSize, matrixSize];
 		
-		bool temp = Random.Range (0,2) == 0;
-		isPlus.Push (temp);
+		bool plus = Random.Range (0,2) == 0;
+		isPlus.Push (plus);
 		// Under "+", each filled cell of the base goes to exactly one side, so left + right
 		// rebuilds the base with no overlap.
-		if (temp) {
+		if (plus) {
 		// "+"
 			for (int i = 0; i < matrixSize; i++) {
 				for (int j = 0; j < matrixSize; j++) {

@@ -35,7 +35,7 @@ public class NetWorkHelper : MonoBehaviour
 	public static int GetScore(string name) {
 		if (gameList.Count==0)
 			return -1; // not populated yet
-		GameScoreData gsd = gameList.Find(gsame =>(gsame.gameName==name));
+		GameScoreData gsd = gameList.Find(game =>(game.gameName==name));
 		if (gsd == null)
 			return -1;
 		return gsd.score;

@@ -22,7 +22,7 @@ public class ScoreBoard : MonoBehaviour {
 	public tk2dSprite NewStar;
 	
 	private bool started;
-	private bool dead;
+	private bool warned;
 	
 	public static ScoreBoard Inst;
 	
@@ -42,8 +42,8 @@ public class ScoreBoard : MonoBehaviour {
 			CountDownTxt.text = ((int)CountDown).ToString ();
 		
 			// time running out
-			if (CountDown <= 9.0f && !dead) {
-				dead = true;
+			if (CountDown <= 9.0f && !warned) {
+				warned = true;
 				CountDownTxt.color = Color.red;
 				iTween.ScaleFrom (CountDownTxt.gameObject, iTween.Hash (
 					"name", "SB_timer",
@@ -70,7 +70,7 @@ public class ScoreBoard : MonoBehaviour {
 		// may have left it enlarged.
 		iTween.StopByName ("SB_timer");
 		CountDownTxt.transform.localScale = new Vector3 (1, 1, 1);
-		dead = false;
+		warned = false;
 		cdt = byWhich;
 		CountDownTxt.text = CountDown.ToString ();
 		CountDownTxt.color = Color.white;

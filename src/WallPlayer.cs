@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class WallPlayer : MonoBehaviour {
-	private Vector2 fuckOffset;
+	private Vector2 dragOffset;
 
 	// Use this for initialization
 	void Start () {
@@ -31,9 +31,9 @@ public class WallPlayer : MonoBehaviour {
 		// The grab offset is taken once per drag so the sprite keeps its distance from the finger
 		// instead of jumping under it.
 		if (gesture.Phase == ContinuousGesturePhase.Started)
-			fuckOffset = this.transform.position - Camera.main.ScreenToWorldPoint(gesture.StartPosition);
+			dragOffset = this.transform.position - Camera.main.ScreenToWorldPoint(gesture.StartPosition);
 		
 		Vector3 pos=Camera.main.ScreenToWorldPoint(gesture.Position);
-		this.transform.position=new Vector3(pos.x+fuckOffset.x,pos.y+fuckOffset.y,this.transform.position.z);
+		this.transform.position=new Vector3(pos.x+dragOffset.x,pos.y+dragOffset.y,this.transform.position.z);
 	 }
 }
