@@ -28,7 +28,7 @@ public class GameplayTests
 	static string Answer(MathController m) =>
 		Value(m.leftTxt) > Value(m.rightTxt) ? "btnGreater" : Value(m.leftTxt) < Value(m.rightTxt) ? "btnSmaller" : "btnEqual";
 
-	// Job 17: Go, a right, a wrong and a right answer read off the texts, then the 60 s clock ends it with the score.
+	// Go, a right, a wrong and a right answer read off the texts, then the 60 s clock ends it with the score.
 	[Fact]
 	public void CompareScoresRightAnswersUntilTheClockEnds()
 	{
@@ -80,7 +80,7 @@ public class GameplayTests
 
 	static float Alpha(Component c) => c.GetComponent<tk2dSprite>().color.a;
 
-	// Job 18: the last meat cell found scores and builds the next level; a wrong cell reveals the answer and rebuilds 1 s later; the clock ends it.
+	// The last meat cell found scores and builds the next level; a wrong cell reveals the answer and rebuilds 1 s later; the clock ends it.
 	[Fact]
 	public void MeatGridScoresTheFoundMeatAndRevealsItOnAMiss()
 	{
@@ -150,7 +150,7 @@ public class GameplayTests
 		c.player.SendMessage("OnDrag", new DragGesture { Phase = ContinuousGesturePhase.Updated, StartPosition = from, Position = to + grip });
 	}
 
-	// Job 19: a player dragged off the (turned) path scores when the walls meet; caught by the next turned wall it crashes and the result shows 1 s later.
+	// A player dragged off the (turned) path scores when the walls meet; caught by the next turned wall it crashes and the result shows 1 s later.
 	[Fact]
 	public void WallEscapeScoresAnEscapeAndEndsOnACrash()
 	{
@@ -224,7 +224,7 @@ public class GameplayTests
 		return (null, turns);
 	}
 
-	// Job 20: mirrors shown then hidden, a bolt to the target scores and builds the next board, the clock ends it.
+	// Mirrors shown then hidden, a bolt to the target scores and builds the next board, the clock ends it.
 	[Fact]
 	public void LightningHitsTheTargetAndEndsOnTheClock()
 	{

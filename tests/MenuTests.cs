@@ -11,7 +11,7 @@ public class MenuTests
 	static AudioSource Music => Fresh.Find<AudioSource>("GlobalObjects");
 	static tk2dUIToggleButton Toggle(string name) => Fresh.Find<tk2dUIToggleButton>(name);
 
-	/// <summary>Job 1: Start, Train, Setting load their scenes in their modes; the camera slides; Android-only objects hidden.</summary>
+	/// <summary>Start, Train, Setting load their scenes in their modes; the camera slides; Android-only objects hidden.</summary>
 	[Fact]
 	public void HomeButtonsLoadScenesAndSlideTheCamera()
 	{
@@ -40,7 +40,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Job 2: each store button asks billing with the spinner; unpaid grants nothing, paid grants gems and removes ads; rating gives 20.</summary>
+	/// <summary>Each store button asks billing with the spinner; unpaid grants nothing, paid grants gems and removes ads; rating gives 20.</summary>
 	[Fact]
 	public void StoreAsksBillingAndGrantsOnlyPaidAnswers()
 	{
@@ -70,7 +70,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Job 3: five rows of tiles for scenes 2-10 and the more-games tile; a tap loads; the mode toggle; Exit.</summary>
+	/// <summary>Five rows of tiles for scenes 2-10 and the more-games tile; a tap loads; the mode toggle; Exit.</summary>
 	[Fact]
 	public void GamesListShowsTilesAndSetsFreeModes()
 	{
@@ -101,7 +101,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Job 10: toggles show saved values, save and apply changes; Clear progress through the dialog; Home, About.</summary>
+	/// <summary>Toggles show saved values, save and apply changes; Clear progress through the dialog; Home, About.</summary>
 	[Fact]
 	public void SettingsShowSaveAndApplyTogglesAndClearProgress()
 	{
@@ -141,7 +141,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Job 11: About translates its texts at Start; Back loads Setting.</summary>
+	/// <summary>About translates its texts at Start; Back loads Setting.</summary>
 	[Fact]
 	public void AboutTranslatesAndGoesBack()
 	{
@@ -155,7 +155,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Job 12: the dialog fills six texts; Close sends nothing; OK sends the callback and closes.</summary>
+	/// <summary>The dialog fills six texts; Close sends nothing; OK sends the callback and closes.</summary>
 	[Fact]
 	public void DialogFillsTextsAndOnlyOkCallsBack()
 	{
@@ -174,7 +174,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Job 21: GlobalObjects made with Home, kept across loads, one copy after coming back (the kept one, not started again); analytics started.</summary>
+	/// <summary>GlobalObjects made with Home, kept across loads, one copy after coming back (the kept one, not started again); analytics started.</summary>
 	[Fact]
 	public void GlobalObjectsStayOneAcrossScenes()
 	{
@@ -195,7 +195,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Job 22: the PlayMaker action loads the named scene on entering its state.</summary>
+	/// <summary>The PlayMaker action loads the named scene on entering its state.</summary>
 	[Fact]
 	public void PlayMakerActionLoadsNamedScene()
 	{

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The rules the jobs rest on, through the first commit's own code.</summary>
+/// <summary>The rules the games and screens rest on.</summary>
 public class RuleTests
 {
 	[Fact]
