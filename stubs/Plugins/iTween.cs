@@ -36,14 +36,14 @@ public class iTween : MonoBehaviour
 
     public static void MoveTo(GameObject target, Hashtable args)
     {
-        bool isLocal = args["islocal"] is bool b && b;
+        bool isLocal = IsLocal(args);
         Vector3 start = isLocal ? target.transform.localPosition : target.transform.position;
         Create(target, args, Kind.Move, start, Axes(args, start));
     }
 
     public static void MoveFrom(GameObject target, Hashtable args)
     {
-        bool isLocal = args["islocal"] is bool b && b;
+        bool isLocal = IsLocal(args);
         Vector3 end = isLocal ? target.transform.localPosition : target.transform.position;
         Vector3 start = Axes(args, end);
         if (isLocal) target.transform.localPosition = start;
@@ -99,6 +99,11 @@ public class iTween : MonoBehaviour
         return value == null ? fallback : Convert.ToSingle(value);
     }
 
+    static bool IsLocal(Hashtable args)
+    {
+        return args["islocal"] is bool b && b;
+    }
+
     static Vector3 Axes(Hashtable args, Vector3 current)
     {
         return new Vector3(Number(args["x"], current.x), Number(args["y"], current.y), Number(args["z"], current.z));
@@ -115,7 +120,7 @@ public class iTween : MonoBehaviour
         iTween tween = target.AddComponent<iTween>();
         tween.kind = kind;
         tween.tweenName = args["name"] as string;
-        tween.local = args["islocal"] is bool b && b;
+        tween.local = IsLocal(args);
         tween.loop = args["looptype"] as string == "loop";
         tween.duration = Number(args["time"], 1);
         tween.from = from;
@@ -162,8 +167,7 @@ public class iTween : MonoBehaviour
             return;
         }
         Apply(1);
-        stopped = true;
-        Destroy(this);
+        Stop();
         if (!string.IsNullOrEmpty(onComplete) && onCompleteTarget != null)
             onCompleteTarget.SendMessage(onComplete);
     }

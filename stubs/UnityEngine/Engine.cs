@@ -103,7 +103,7 @@ namespace UnityEngine
 			pendingLevel = -1; loading = 0; Time.time = 0; Application.loadedLevel = 0;
 		}
 
-		static IEnumerable<Component> Live() =>
+		internal static IEnumerable<Component> Live() =>
 			objects.Where(g => g.Alive && g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyPending);
 
 		static bool Runs(Component c) =>

@@ -47,7 +47,7 @@ namespace UnityEngine
 		{
 			IEnumerable<Object> found = type == typeof(GameObject)
 				? Engine.objects.Where(g => g.Alive && g.activeInHierarchy)
-				: Engine.objects.Where(g => g.Alive && g.activeInHierarchy).SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyPending);
+				: Engine.Live().Where(c => type.IsInstanceOfType(c));
 			Object[] list = found.ToArray();
 			Array result = Array.CreateInstance(type, list.Length);
 			Array.Copy(list, result, list.Length);
